@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ObstacleController : MonoBehaviour
+{
+    public float speed = 1f;
+
+    void FixedUpdate()
+    {
+        transform.position += Vector3.left * speed * Time.deltaTime;
+    }
+}
