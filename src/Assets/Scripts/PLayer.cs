@@ -46,7 +46,7 @@ public class Player : MonoBehaviour
     public void Skins(SystemGame canvas, GameObject[] skins)
     {
         if (canvas.score % 10 == 0 && canvas.score != 0 && canvas.score != 10
-            && skins.Length >= PlayerPrefs.GetInt("UnlokedSkins") && PlayerPrefs.GetInt("UnlokedSkins") < canvas.score / 10)
+            && skins.Length > PlayerPrefs.GetInt("UnlokedSkins") && PlayerPrefs.GetInt("UnlokedSkins") < canvas.score / 10)
         {
             StartCoroutine(NewSkinMessage(canvas));
             PlayerPrefs.SetInt("UnlokedSkins", (canvas.score / 10));
