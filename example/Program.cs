@@ -27,7 +27,6 @@ public static class Program
     public static string Play(string line)
     {
         var bird = Find("Bird");
-        var system = GameObject.FindGameObjectWithTag("System").GetComponent<System_>();
         if (line.StartsWith("wait ") && float.TryParse(line[5..], CultureInfo.InvariantCulture, out var seconds))
         {
             for (var i = 1; i < Math.Round(seconds / 0.02f); i++)
@@ -39,12 +38,13 @@ public static class Program
         {
             bird.GetComponent<PlayerController>()?.TouchTracking();
         }
-        else if (line is "gap" or "coin" or "pipe" && Find(line) != null)
+        else if (line is "gap" or "coin" or "pipe" && Find(line) is GameObject part)
         {
-            Engine.Contact(bird, Find(line));
+            Engine.Contact(bird, part);
         }
         else if ("Play Record NextSkin Pause Resume Restart GoToMenu".Split().Contains(line))
         {
+            var system = GameObject.FindGameObjectWithTag("System").GetComponent<System_>();
             system.GetType().GetMethod(line)?.Invoke(system, null);
         }
         Engine.Step();
