@@ -1,4 +1,4 @@
-// Does the Unity player's part for the game's two scenes: builds them, and plays typed lines frame by frame.
+// Does the Unity player's part: builds the game's two scenes and plays typed lines frame by frame.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -27,6 +27,7 @@ public static class Program
     public static string Play(string line)
     {
         var bird = Find("Bird");
+        Action contact = null;
         if (line.StartsWith("wait ") && float.TryParse(line[5..], CultureInfo.InvariantCulture, out var seconds))
         {
             for (var i = 1; i < Math.Round(seconds / 0.02f); i++)
@@ -40,14 +41,14 @@ public static class Program
         }
         else if (line is "gap" or "coin" or "pipe" && Find(line) is GameObject part)
         {
-            Engine.Contact(bird, part);
+            contact = () => Engine.Contact(bird, part);
         }
         else if ("Play Record NextSkin Pause Resume Restart GoToMenu".Split().Contains(line))
         {
             var system = GameObject.FindGameObjectWithTag("System").GetComponent<System_>();
             system.GetType().GetMethod(line)?.Invoke(system, null);
         }
-        Engine.Step();
+        Engine.Step(contact);
         var shown = Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.name + (o.GetComponent<Text>() is Text t ? "=" + t.text : ""));
         var height = Find("Bird").transform.position.y.ToString("0.00", CultureInfo.InvariantCulture);
         return $"scene {SceneManager.GetActiveScene().buildIndex}: {string.Join(" ", shown)} height={height}";

@@ -1,4 +1,4 @@
-// Stands in for the Unity engine, and is not it: the members the scripts call, with a plain scene, frame step and contacts.
+// Stands in for the Unity engine, and is not it: the members the scripts call, a plain scene, frame step and contacts.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,7 +17,7 @@ public static class Engine
     internal static List<(float at, GameObject obj)> destroys = new();
     internal static HashSet<MonoBehaviour> started = new();
 
-    public static void Step()
+    public static void Step(Action contacts = null)
     {
         Time.deltaTime = 0.02f * Time.timeScale;
         time += Time.deltaTime;
@@ -31,6 +31,7 @@ public static class Engine
             rb.velocity.y -= 9.81f * Time.deltaTime;
             rb.transform.position += new Vector3(rb.velocity.x, rb.velocity.y, 0) * Time.deltaTime;
         }
+        contacts?.Invoke();
         Send("Update");
         foreach (var wait in waits.Where(w => w.until <= time).ToList())
         {
@@ -42,10 +43,8 @@ public static class Engine
             destroys.Remove(destroy);
             Objects.RemoveAll(o => o.Under(destroy.obj));
         }
-        Starts();
     }
 
-    // Two objects meet as 2D physics reports it.
     public static void Contact(GameObject a, GameObject b)
     {
         Collider2D colliderA = a.GetComponent<Collider2D>(), colliderB = b.GetComponent<Collider2D>();
@@ -148,7 +147,7 @@ public class MonoBehaviour : Component
     public void StartCoroutine(IEnumerator routine) => Engine.Resume(routine);
 
     // Calls a script's message: one of its private methods.
-    internal void Message(string name, params object[] args) => GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, args);
+    internal void Message(string name, params object[] args) => GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(this, args);
 }
 
 public record WaitForSeconds(float seconds);
@@ -167,7 +166,6 @@ public class CapsuleCollider2D : Collider2D { }
 
 public record Collision2D(GameObject gameObject);
 
-// The stand-in's speaker prints a line.
 public class AudioSource : Component
 {
     public void Play() => Console.WriteLine("sound: " + gameObject.name);

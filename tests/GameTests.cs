@@ -35,7 +35,7 @@ public class GameTests
         {
             Play("tap", "gap");
         }
-        return Play("gap");
+        return Play("gap", "tap");
     }
 
     [Fact]
@@ -100,6 +100,8 @@ public class GameTests
             screen = Play("tap", "wait 0.44", "coin");
         }
         Assert.DoesNotContain("DeathPanel", Play("pipe"));
+        Fly(7);
+        Assert.Contains("DeathPanel", Play("pipe"));
     }
 
     [Fact]

@@ -40,6 +40,7 @@ public class PlayerController : Player
         if (coin % 10 == 0 && coin != 0)
         {
             StartCoroutine(Bonus());
+            coin = 0;
         }
 
         if (transform.position.y < -1.3)
