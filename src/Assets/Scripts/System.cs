@@ -17,7 +17,7 @@ public class System_ : MonoBehaviour
 
     public void ShowRecord(GameObject record)
     {
-        StartCoroutine(ShowWithDalay(record));
+        StartCoroutine(ShowWithDelay(record));
     }
 
     public void UpdateRecord(int score)
@@ -28,7 +28,7 @@ public class System_ : MonoBehaviour
         }
     }
 
-    private IEnumerator ShowWithDalay(GameObject record)
+    private IEnumerator ShowWithDelay(GameObject record)
     {
         record.SetActive(true);
         yield return new WaitForSeconds(1.5f);
