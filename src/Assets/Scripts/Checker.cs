@@ -2,18 +2,18 @@ using UnityEngine;
 
 public class Checker : MonoBehaviour
 {
-    private SystemGame score;
+    private SystemGame canvas;
     // Start is called before the first frame update
     void Start()
     {
-        score = GameObject.FindGameObjectWithTag("System").GetComponent<SystemGame>();  
+        canvas = GameObject.FindGameObjectWithTag("System").GetComponent<SystemGame>();  
     }
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
         if (collision.CompareTag("Player"))
         {
-            score.score += 1;
+            canvas.score += 1;
         }
     }
 }

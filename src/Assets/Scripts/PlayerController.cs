@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 public class PlayerController : Player
 {
-    private AudioSource audioClip;
+    private AudioSource sound;
     private AudioSource audioUI;
     private Rigidbody2D rb;
     private ObstacleSpawner spawner;
@@ -27,7 +27,7 @@ public class PlayerController : Player
     void Start()
     {
         collider = GetComponent<CapsuleCollider2D>();
-        audioClip = GetComponent<AudioSource>();
+        sound = GetComponent<AudioSource>();
         rb = GetComponent<Rigidbody2D>();
         audioUI = GameObject.FindGameObjectWithTag("System").GetComponent<AudioSource>();
         spawner = GameObject.FindGameObjectWithTag("System").GetComponent<ObstacleSpawner>();   
@@ -45,7 +45,7 @@ public class PlayerController : Player
 
         if (transform.position.y < -1.3)
         {
-            Death(audioClip,canvas.deathPanel,canvas.scoreText);   
+            Death(sound,canvas.deathPanel,canvas.scoreText);   
         }
 
         if (autoPilot)
@@ -60,7 +60,7 @@ public class PlayerController : Player
     {
         if (collision.gameObject.tag == "Obstacle")
         {
-            Death(audioClip, canvas.deathPanel, canvas.scoreText);
+            Death(sound, canvas.deathPanel, canvas.scoreText);
         }
     }
 
@@ -88,7 +88,7 @@ public class PlayerController : Player
 
             spawner.isWork = true;
             rb.velocity = Vector2.up * jumpStrength;
-            audioClip.Play();
+            sound.Play();
         }
         
     }
